@@ -202,7 +202,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             AttributeAccess access,
             UpdateBehavior updateBehavior,
             int identifier,
-            int tracesEnabledIdentifier,
+            int additionalIdentifier,
             Dictionary<string, int> selectors,
             bool ancesterIdentifier,
             bool isAnAdvancedAttribute,

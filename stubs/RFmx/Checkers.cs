@@ -5,6 +5,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
     using System.Collections.Generic;
     using System.Globalization;
     using System.Linq;
+    using System.Numerics;
     using InstrumentFramework.RFSigAn;
 
     /// <summary>
@@ -158,14 +159,15 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
     }
 
     /// <summary>
-    /// Refuses a double outside its bounds.
+    /// Refuses a number outside its bounds.
     /// </summary>
-    public sealed class DefaultDoubleRangeChecker : IRangeChecker
+    public abstract class BoundsRangeChecker<T> : IRangeChecker
+        where T : INumber<T>
     {
-        private readonly double minimum;
-        private readonly double maximum;
+        private readonly T minimum;
+        private readonly T maximum;
 
-        public DefaultDoubleRangeChecker(double minimum, double maximum)
+        protected BoundsRangeChecker(T minimum, T maximum)
         {
             this.minimum = minimum;
             this.maximum = maximum;
@@ -173,7 +175,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
 
         public object Check(string displayName, object value)
         {
-            double number = Convert.ToDouble(value, CultureInfo.InvariantCulture);
+            T number = (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
             if (number < this.minimum || number > this.maximum)
             {
                 throw new ArgumentOutOfRangeException(
@@ -187,31 +189,24 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
     }
 
     /// <summary>
+    /// Refuses a double outside its bounds.
+    /// </summary>
+    public sealed class DefaultDoubleRangeChecker : BoundsRangeChecker<double>
+    {
+        public DefaultDoubleRangeChecker(double minimum, double maximum)
+            : base(minimum, maximum)
+        {
+        }
+    }
+
+    /// <summary>
     /// Refuses an integer outside its bounds.
     /// </summary>
-    public sealed class DefaultIntegerRangeChecker : IRangeChecker
+    public sealed class DefaultIntegerRangeChecker : BoundsRangeChecker<long>
     {
-        private readonly long minimum;
-        private readonly long maximum;
-
         public DefaultIntegerRangeChecker(long minimum, long maximum)
+            : base(minimum, maximum)
         {
-            this.minimum = minimum;
-            this.maximum = maximum;
-        }
-
-        public object Check(string displayName, object value)
-        {
-            long number = Convert.ToInt64(value, CultureInfo.InvariantCulture);
-            if (number < this.minimum || number > this.maximum)
-            {
-                throw new ArgumentOutOfRangeException(
-                    nameof(value),
-                    number,
-                    $"{displayName} must be from {this.minimum} to {this.maximum}.");
-            }
-
-            return number;
         }
     }
 
