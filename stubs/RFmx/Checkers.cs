@@ -17,39 +17,9 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
     }
 
     /// <summary>
-    /// Shown while the attribute with the tag (the measurement's enabled one) is on.
-    /// </summary>
-    public sealed class MeasurementResultStateChecker : IStateChecker
-    {
-        private readonly string tag;
-
-        public MeasurementResultStateChecker(string tag)
-        {
-            this.tag = tag;
-        }
-
-        public bool IsVisible(IEnumerable<IDriverAttribute> attributes) => AttributeUtility.IsOn(attributes, this.tag);
-    }
-
-    /// <summary>
-    /// Shown while the acquisition length mode with the tag is off.
-    /// </summary>
-    public sealed class AcquisitionLengthModeStateChecker : IStateChecker
-    {
-        private readonly string tag;
-
-        public AcquisitionLengthModeStateChecker(string tag)
-        {
-            this.tag = tag;
-        }
-
-        public bool IsVisible(IEnumerable<IDriverAttribute> attributes) => !AttributeUtility.IsOn(attributes, this.tag);
-    }
-
-    /// <summary>
     /// Shown while the attribute with the tag is off, or while it is on when visibleWhileOn is true.
     /// </summary>
-    public sealed class AutoAttributeBasedVisibilityStateChecker : IStateChecker
+    public class AutoAttributeBasedVisibilityStateChecker : IStateChecker
     {
         private readonly string tag;
         private readonly bool visibleWhileOn;
@@ -62,6 +32,28 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
 
         public bool IsVisible(IEnumerable<IDriverAttribute> attributes) =>
             AttributeUtility.IsOn(attributes, this.tag) == this.visibleWhileOn;
+    }
+
+    /// <summary>
+    /// Shown while the attribute with the tag (the measurement's enabled one) is on.
+    /// </summary>
+    public sealed class MeasurementResultStateChecker : AutoAttributeBasedVisibilityStateChecker
+    {
+        public MeasurementResultStateChecker(string tag)
+            : base(tag, true)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Shown while the acquisition length mode with the tag is off.
+    /// </summary>
+    public sealed class AcquisitionLengthModeStateChecker : AutoAttributeBasedVisibilityStateChecker
+    {
+        public AcquisitionLengthModeStateChecker(string tag)
+            : base(tag)
+        {
+        }
     }
 
     /// <summary>
