@@ -56,11 +56,11 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
 
         /// <summary>
         /// Tags resolved against the created results to produce PrimaryResultsAttributes;
-        /// RMSEVMMean is the only primary result.
+        /// RMS EVM Mean is the only primary result.
         /// </summary>
         private readonly IEnumerable<string> primaryResultsTags = new List<string>
         {
-            AttributeTag.RMSEVMMean.ToString()
+            AttributeTag.DSSSModAccRmsEvmMean.ToString()
         };
 
         public Measurement(IEnumerable<IDriverAttribute> modeAttributes, IMarkerCollection modeMarkerCollection)

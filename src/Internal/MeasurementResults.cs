@@ -14,7 +14,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
         /// Tag of the attribute that enables the measurement. The state checkers key result
         /// visibility on it.
         /// </summary>
-        private static readonly string MeasurementEnabledTag = AttributeTag.DSSSModAccMeasurementEnabled.ToString();
+        private static readonly string MeasurementEnabledTag = AttributeTag.Enabled.ToString();
 
         /// <summary>
         /// Returns a new list on every call. Every entry is read-only and updated by Fetch, and the
@@ -25,14 +25,14 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
         {
             var measurementResultStateChecker = new MeasurementResultStateChecker(MeasurementEnabledTag);
             // Power results use a composite checker that combines the measurement-enabled check
-            // with an auto-attribute check on the data detection mode. Moving an attribute between
+            // with an auto-attribute check on Power Measurement Enabled. Moving an attribute between
             // this checker and measurementResultStateChecker changes when it is shown. Despite its
             // name, this checker is used by the preamble, header, data and PPDU power results, not
             // by Payload Length.
             var payloadLengthStateChecker = new VisibilityStateChecker(new List<IStateChecker>()
             {
                 measurementResultStateChecker,
-                new AutoAttributeBasedVisibilityStateChecker(AttributeTag.DSSSModAccDataDetectionMode.ToString(), true)
+                new AutoAttributeBasedVisibilityStateChecker(AttributeTag.PowerMeasurementEnabled.ToString(), true)
             });
             var measurementResults = new List<IDriverAttribute>();
 
@@ -41,28 +41,28 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
             // driver's attribute and stay unique within this list. The display name and tag are
             // independent of it.
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498098, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "RMS EVM Mean", AttributeTag.DSSSModAccRmsEvmMean.ToString(),
-                MeasurementFolder, measurementResultStateChecker, double.NaN, new EVMUnitsChecker(AttributeTag.DSSSModAccEvmUnit.ToString()), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
+                MeasurementFolder, measurementResultStateChecker, double.NaN, new EVMUnitsChecker(AttributeTag.EVMUnit.ToString()), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
 
-            // The EVM results share one EVMUnitsChecker bound to the DSSSModAccEvmUnit attribute,
+            // The EVM results share one EVMUnitsChecker bound to the EVMUnit attribute,
             // so their units follow that setting instead of a fixed unit. Each is shown with two
             // fixed decimals and defaults to NaN until fetched.
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498108, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Peak EVM (802.11-2016) Mean", AttributeTag.DSSSModAccPeakEvmMeanMean2016.ToString(),
-                MeasurementFolder, measurementResultStateChecker, double.NaN, new EVMUnitsChecker(AttributeTag.DSSSModAccEvmUnit.ToString()), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
+                MeasurementFolder, measurementResultStateChecker, double.NaN, new EVMUnitsChecker(AttributeTag.EVMUnit.ToString()), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498109, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Peak EVM (802.11-2016) Maximum", AttributeTag.DSSSModAccPeakEvmMaximum2016.ToString(),
-                MeasurementFolder, measurementResultStateChecker, double.NaN, new EVMUnitsChecker(AttributeTag.DSSSModAccEvmUnit.ToString()), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
+                MeasurementFolder, measurementResultStateChecker, double.NaN, new EVMUnitsChecker(AttributeTag.EVMUnit.ToString()), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498101, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Peak EVM (802.11-2007) Mean", AttributeTag.DSSSModAccPeakEvmMean2007.ToString(),
-                MeasurementFolder, measurementResultStateChecker, double.NaN, new EVMUnitsChecker(AttributeTag.DSSSModAccEvmUnit.ToString()), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
+                MeasurementFolder, measurementResultStateChecker, double.NaN, new EVMUnitsChecker(AttributeTag.EVMUnit.ToString()), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498102, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Peak EVM (802.11-2007) Maximum", AttributeTag.DSSSModAccPeakEvmMaximum2007.ToString(),
-                MeasurementFolder, measurementResultStateChecker, double.NaN, new EVMUnitsChecker(AttributeTag.DSSSModAccEvmUnit.ToString()), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
+                MeasurementFolder, measurementResultStateChecker, double.NaN, new EVMUnitsChecker(AttributeTag.EVMUnit.ToString()), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498099, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Peak EVM (802.11-1999) Mean", AttributeTag.DSSSModAccPeakEvmMean1999.ToString(),
-                MeasurementFolder, measurementResultStateChecker, double.NaN, new EVMUnitsChecker(AttributeTag.DSSSModAccEvmUnit.ToString()), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
+                MeasurementFolder, measurementResultStateChecker, double.NaN, new EVMUnitsChecker(AttributeTag.EVMUnit.ToString()), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498100, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Peak EVM (802.11-1999) Maximum", AttributeTag.DSSSModAccPeakEvmMaximum1999.ToString(),
-                MeasurementFolder, measurementResultStateChecker, double.NaN, new EVMUnitsChecker(AttributeTag.DSSSModAccEvmUnit.ToString()), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
+                MeasurementFolder, measurementResultStateChecker, double.NaN, new EVMUnitsChecker(AttributeTag.EVMUnit.ToString()), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
 
             // The range is the full int span, so any fetched count is accepted without clamping.
             measurementResults.Add(AttributeFactory.CreateIntegerAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498125, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Number of Chips Used", AttributeTag.DSSSModAccNumberOfChipsUsed.ToString(),
@@ -98,7 +98,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
 
             // From here through PPDU Peak Power Maximum, each result uses
             // payloadLengthStateChecker rather than measurementResultStateChecker, so these powers
-            // follow the data detection mode as well as the measurement-enabled state. Every other
+            // follow Power Measurement Enabled as well as the measurement-enabled state. Every other
             // result uses the plain checker.
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498162, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Preamble Average Power Mean", AttributeTag.DSSSModAccPreambleAveragePowerMean.ToString(),
                 MeasurementFolder, payloadLengthStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));

@@ -15,7 +15,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
         /// Result attributes are shown only while this tag's attribute reports the DSSS ModAcc
         /// measurement as enabled.
         /// </summary>
-        private static readonly string MeasurementEnabledTag = AttributeTag.Wlan_DSSSModAccEnabled.ToString();
+        private static readonly string MeasurementEnabledTag = AttributeTag.Enabled.ToString();
         /// <summary>
         /// Shared folder name, so the gate count, gate index and every per-gate result appear
         /// together under one heading.
@@ -97,13 +97,13 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
         /// </summary>
         private static List<IDriverAttribute> CreateGateResults(int index)
         {
-            // A gate result is visible only when the measurement is enabled and gate measurements
-            // are enabled. Both checkers are combined below.
+            // A gate result is visible only when the measurement is enabled and power measurement
+            // is enabled. Both checkers are combined below.
             var measurementResultChecker = new MeasurementResultStateChecker(MeasurementEnabledTag);
             var visibilityStateChecker = new VisibilityStateChecker(new List<IStateChecker>
             {
                 measurementResultChecker,
-                new AutoAttributeBasedVisibilityStateChecker(AttributeTag.Wlan_DSSSModAccGateMeasurementsEnabled.ToString(), true)
+                new AutoAttributeBasedVisibilityStateChecker(AttributeTag.PowerMeasurementEnabled.ToString(), true)
             });
             var attributes = new List<IDriverAttribute>();
 

@@ -18,28 +18,16 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
         /// </summary>
         private static readonly AttributeTag[] EVMAttributeTags =
         {
-            AttributeTag.Wlan_DSSSModAccAverageRMSEVMMeanResult,
-            AttributeTag.Wlan_DSSSModAccAverageRMSEVMMaximumResult,
-            AttributeTag.Wlan_DSSSModAccAveragePeakEVMMeanResult,
-            AttributeTag.Wlan_DSSSModAccAveragePeakEVMMaximumResult,
+            AttributeTag.DSSSModAccRmsEvmMean,
+            AttributeTag.DSSSModAccPeakEvmMeanMean2016,
+            AttributeTag.DSSSModAccPeakEvmMaximum2016,
         };
 
-        /// <summary>
-        /// Mean and maximum are kept in adjacent pairs so each impairment reads as one pair in the
-        /// panel.
-        /// </summary>
         private static readonly AttributeTag[] ImpairmentsAttributeTags =
         {
-            AttributeTag.Wlan_DSSSModAccAverageSpectralFlatnessMinimumResult,
-            AttributeTag.Wlan_DSSSModAccAverageSpectralFlatnessMaximumResult,
-            AttributeTag.Wlan_DSSSModAccAverageDCOffsetMeanResult,
-            AttributeTag.Wlan_DSSSModAccAverageDCOffsetMaximumResult,
-            AttributeTag.Wlan_DSSSModAccAverageIQOriginOffsetMeanResult,
-            AttributeTag.Wlan_DSSSModAccAverageIQOriginOffsetMaximumResult,
-            AttributeTag.Wlan_DSSSModAccAverageIQGainImbalanceMeanResult,
-            AttributeTag.Wlan_DSSSModAccAverageIQGainImbalanceMaximumResult,
-            AttributeTag.Wlan_DSSSModAccAverageIQQuadratureErrorMeanResult,
-            AttributeTag.Wlan_DSSSModAccAverageIQQuadratureErrorMaximumResult,
+            AttributeTag.DSSSModAccIqOriginOffsetMean,
+            AttributeTag.DSSSModAccIqGainImbalanceMean,
+            AttributeTag.DSSSModAccIqQuadratureErrorMean,
         };
 
         /// <summary>
@@ -48,8 +36,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
         /// </summary>
         private static readonly AttributeTag[] PPDUInfoAttributeTags =
         {
-            AttributeTag.Wlan_DSSSModAccAveragePreambleType,
-            AttributeTag.Wlan_DSSSModAccAverageMeasurementInterval,
+            AttributeTag.DSSSModAccPreambleType,
         };
 
         /// <summary>
@@ -57,10 +44,8 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
         /// </summary>
         private static readonly AttributeTag[] PowerAttributeTags =
         {
-            AttributeTag.Wlan_DSSSModAccAveragePowerMeanResult,
-            AttributeTag.Wlan_DSSSModAccAveragePowerMinimumResult,
-            AttributeTag.Wlan_DSSSModAccAveragePowerMaximumResult,
-            AttributeTag.Wlan_DSSSModAccAveragePeakPowerMaximumResult,
+            AttributeTag.DSSSModAccPpduAveragePowerMean,
+            AttributeTag.DSSSModAccPpduPeakPowerMaximum,
         };
 
         #endregion

@@ -24,8 +24,8 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
         /// <summary>
         /// A trace is fetched only when both this tag and the measurement-enabled tag are set.
         /// </summary>
-        private static readonly string MeasurementTraceEnabledTag = AttributeTag.Wlan_DSSSModAccTracesEnabled.ToString();
-        private static readonly string MeasurementEnabledTag = AttributeTag.Wlan_DSSSModAccEnabled.ToString();
+        private static readonly string MeasurementTraceEnabledTag = AttributeTag.AllTracesEnabled.ToString();
+        private static readonly string MeasurementEnabledTag = AttributeTag.Enabled.ToString();
 
         /// <summary>
         /// Returns the constellation trace and the EVM per chip trace in that order. Both depend on
@@ -83,7 +83,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
                 string.Empty,
                 new MeasurementTraceStateChecker(MeasurementEnabledTag, MeasurementTraceEnabledTag),
                 StaticModeOperations.FetchDSSSModAccEVMPerChipMeanTrace,
-                new EVMUnitsChecker(AttributeTag.Wlan_DSSSModAccEVMUnits.ToString()),
+                new EVMUnitsChecker(AttributeTag.EVMUnit.ToString()),
                 Units.Seconds,
                 double.NaN);
         }

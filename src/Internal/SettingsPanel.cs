@@ -33,36 +33,38 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
             // Row 1
             new AttributeTag[]
             {
-                AttributeTag.Wlan_DSSSModAccAveragingEnabled,
-                AttributeTag.Wlan_DSSSModAccAveragingCount
+                AttributeTag.AveragingEnabled,
+                AttributeTag.AveragingCount
             },
 
             new AttributeTag[]
             {
-                AttributeTag.Wlan_DSSSModAccPulseShapingFilterEnabled,
-                AttributeTag.Wlan_DSSSModAccPulseShapingFilterRolloff,
+                AttributeTag.PulseShapingFilterType,
+                AttributeTag.FilterParameter,
             },
 
             new AttributeTag[]
             {
-                AttributeTag.Wlan_DSSSModAccCustomGateEnabled,
-                AttributeTag.Wlan_DSSSModAccCustomGateCount
+                AttributeTag.PowerMeasurementEnabled,
+                AttributeTag.AdvancedSetting
             },
         };
 
         /// <summary>
-        /// Shown only in tier 2, under the Averaging group.
+        /// Tier 2 Averaging group.
         /// </summary>
         private static readonly AttributeTag[] Tier2AveragingTags =
         {
             // Row 1
-            AttributeTag.Wlan_DSSSModAccAveragingAutoLevel,
+            AttributeTag.AveragingEnabled,
+            AttributeTag.AveragingCount,
         };
 
         private static readonly AttributeTag[] Tier2PulseShapingFilterTags =
         {
             // Row 1
-            AttributeTag.Wlan_DSSSModAccPulseShapingFilterType,
+            AttributeTag.PulseShapingFilterType,
+            AttributeTag.FilterParameter,
         };
 
         /// <summary>
@@ -70,9 +72,16 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
         /// </summary>
         private static readonly AttributeTag[] Tier2AdvancedTags =
         {
-            AttributeTag.Wlan_DSSSModAccSpectralFlatnessUpper,
-            AttributeTag.Wlan_DSSSModAccSpectralFlatnessLower,
-            AttributeTag.Wlan_DSSSModAccIQImpairmentsToleranceMaskEnabled,
+            AttributeTag.EqualizationEnabled,
+            AttributeTag.BurstStartDetectionEnabled,
+            AttributeTag.EVMUnit,
+            AttributeTag.FrequencyErrorCorrectionEnabled,
+            AttributeTag.ChipClockErrorCorrectionEnabled,
+            AttributeTag.IQOriginOffsetCorrectionEnabled,
+            AttributeTag.AllTracesEnabled,
+            AttributeTag.NumberOfAnalysisThreads,
+            AttributeTag.SpectrumInverted,
+            AttributeTag.DataDecodingEnabled,
         };
 
         /// <summary>
@@ -81,7 +90,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
         /// </summary>
         private static readonly List<(string, string)> Tier2TagsWithAutoSwitch = new List<(string, string)>
         {
-            (AttributeTag.Wlan_DSSSModAccSpectralFlatnessMaskType.ToString(), AttributeTag.Wlan_DSSSModAccSpectralFlatnessMaskCustomSegments.ToString()),
+            (AttributeTag.AcquisitionLengthMode.ToString(), AttributeTag.AcquisitionLength.ToString()),
         };
 
         /// <summary>
@@ -89,7 +98,8 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
         /// </summary>
         private static readonly List<string> Tier2TagsWithNoGroupName = new List<string>
         {
-            AttributeTag.Wlan_DSSSModAccMeasurementInterval.ToString(),
+            AttributeTag.MeasurementOffset.ToString(),
+            AttributeTag.MaximumMeasurementLength.ToString(),
         };
 
         /// <summary>
@@ -120,25 +130,21 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
         };
 
         /// <summary>
-        /// These same tags also appear in other tier 2 groups, so the same attributes appear twice
-        /// in the panel.
+        /// The power measurement switch, listed ahead of the gate entries.
         /// </summary>
         private static readonly AttributeTag[] Tier2PowerMeasurementEnabledTag =
         {
-            AttributeTag.Wlan_DSSSModAccAveragingEnabled,
-            AttributeTag.Wlan_DSSSModAccAveragingAutoLevel,
-            AttributeTag.Wlan_DSSSModAccIQImpairmentsToleranceMaskEnabled,
+            AttributeTag.PowerMeasurementEnabled,
         };
 
         /// <summary>
-        /// Tags read from the collection named by MeasurementIntervalEnabled. Each must exist in
-        /// that collection.
+        /// Tags read from each gate of the collection keyed by its count tag, AdvancedSetting. Each
+        /// must exist in that collection.
         /// </summary>
         private static readonly AttributeTag[] Tier2PowerMeasurementConfigTags =
         {
-            AttributeTag.Wlan_DSSSModAccAveragingEnabled,
-            AttributeTag.Wlan_DSSSModAccAveragingAutoLevel,
-            AttributeTag.Wlan_DSSSModAccIQImpairmentsToleranceMaskEnabled,
+            AttributeTag.GateStartTime,
+            AttributeTag.GateStopTime,
         };
 
         /// <inheritdoc/>
@@ -195,7 +201,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
                     attributeDictionary));
                 // Adds the entries for this collection after the plain ones.
                 powerGroup.AddRange(tierTwoSettingsPanelBuilder.CreateViewModelAttributesFromCollection(
-                    AttributeTag.Wlan_DSSSModAccMeasurementIntervalEnabled.ToString(),
+                    AttributeTag.AdvancedSetting.ToString(),
                     attributeCollectionDictionary,
                     Tier2PowerMeasurementConfigTags.Select(x => x.ToString())));
 
