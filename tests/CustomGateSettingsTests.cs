@@ -8,7 +8,7 @@ namespace DSSSModAcc.Tests
         [Fact]
         public void TheGateCountDecidesWhichGatesExist()
         {
-            var gates = Assert.Single(new Host().Measurement.CreateAttributeCollections());
+            var gates = new Host().Gates;
             Assert.Equal("AdvancedSetting", gates.CountAttribute.Tag);
             Assert.Empty(gates.Instances);
 

@@ -9,7 +9,8 @@ namespace DSSSModAcc.Tests
     using NationalInstruments.InstrumentFramework.RFSigAn;
 
     /// <summary>
-    /// The host's part as the tests need it: the factory found through its export, a measurement and its settings.
+    /// The host's part as the tests need it: the factory found through its export, a measurement, its settings,
+    /// results and collections, and the attributes that the host hands to checkers.
     /// </summary>
     internal sealed class Host
     {
@@ -18,6 +19,14 @@ namespace DSSSModAcc.Tests
             this.Factory = FindFactory("Wlan").Value;
             this.Measurement = this.Factory.CreateMeasurement(Array.Empty<IDriverAttribute>(), null);
             this.Settings = this.Measurement.CreateAttributes().ToList();
+            this.Results = this.Measurement.CreateResults().ToList();
+            this.Gates = this.Measurement.CreateAttributeCollections().Single();
+            this.GateResults = this.Measurement.CreateResultCollections().Single();
+            this.Attributes = this.Settings
+                .Append(this.Gates.CountAttribute)
+                .Append(this.GateResults.CountAttribute)
+                .Concat(this.Results)
+                .ToList();
         }
 
         public IMeasurementFactory Factory { get; }
@@ -25,6 +34,14 @@ namespace DSSSModAcc.Tests
         public IMeasurement Measurement { get; }
 
         public List<IDriverAttribute> Settings { get; }
+
+        public List<IDriverAttribute> Results { get; }
+
+        public IRepeatedAttributesCollection Gates { get; }
+
+        public IRepeatedAttributesCollection GateResults { get; }
+
+        public List<IDriverAttribute> Attributes { get; }
 
         public static Lazy<IMeasurementFactory, IDictionary<string, object>> FindFactory(string modeName)
         {
@@ -35,5 +52,7 @@ namespace DSSSModAcc.Tests
         }
 
         public IDriverAttribute Setting(string tag) => this.Settings.Single(attribute => attribute.Tag == tag);
+
+        public IDriverAttribute Result(string tag) => this.Results.Single(attribute => attribute.Tag == tag);
     }
 }
