@@ -43,12 +43,11 @@ namespace DSSSModAcc.Tests
                     "(Acquisition Length(AcquisitionLengthMode AcquisitionLength) MeasurementOffset MaximumMeasurementLength)",
                     "Averaging(AveragingEnabled AveragingCount)",
                     "Pulse Shaping Filter(PulseShapingFilterType FilterParameter)",
-                    "PowerMeasurementEnabled",
-                    "GateStartTime", "GateStopTime", "GateStartTime", "GateStopTime",
+                    "Power(PowerMeasurementEnabled GateStartTime GateStopTime GateStartTime GateStopTime)",
                     "Advanced(EqualizationEnabled BurstStartDetectionEnabled EVMUnit FrequencyErrorCorrectionEnabled ChipClockErrorCorrectionEnabled IQOriginOffsetCorrectionEnabled AllTracesEnabled NumberOfAnalysisThreads SpectrumInverted DataDecodingEnabled)",
                 },
                 entries.Select(Describe));
-            Assert.Same(this.host.Gates.Instances[1].Attributes.Single(attribute => attribute.Tag == "GateStopTime"), entries[7].Attribute);
+            Assert.Same(this.host.Gates.Instances[1].Attributes.Single(attribute => attribute.Tag == "GateStopTime"), entries[3].Children[4].Attribute);
         }
 
         private static string Describe(IViewModelAttribute entry) =>

@@ -15,8 +15,8 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
         #region Group Labels
 
         /// <summary>
-        /// Tier 2 group headings. The Power heading constant is not used by any group dictionary,
-        /// since the Power entries are added without a group.
+        /// Tier 2 group headings. The Power heading is not in any group dictionary, since the Power
+        /// group is built from the collection's entries.
         /// </summary>
         private const string AveragingTier2GroupLabel = "Averaging";
         private const string PulseShapingFilterTier2GroupLabel = "Pulse Shaping Filter";
@@ -194,8 +194,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
 
                 // Get the tier 2 attributes from the collection
                 var powerGroup = new List<IViewModelAttribute>();
-                // Power entries are added directly, not through CreateGroupWithAttributes, so they
-                // get no group heading.
                 powerGroup.AddRange(tierTwoSettingsPanelBuilder.CreateViewModelAttributesFromTags(
                     Tier2PowerMeasurementEnabledTag.Select(x => x.ToString()),
                     attributeDictionary));
@@ -207,7 +205,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
 
                 // Must come between the before and after group dictionaries to keep the required
                 // order.
-                tierTwoViewModelAttributes.AddRange(powerGroup);
+                tierTwoViewModelAttributes.AddRange(tierTwoSettingsPanelBuilder.CreateGroupWithAttributes(PowerTier2GroupLabel, powerGroup));
 
                 // Advanced group must be placed after the Power group.
                 tierTwoViewModelAttributes.AddRange(tierTwoSettingsPanelBuilder.CreateGroupViewModelAttributes(attributeDictionary, Tier2TagsByGroupAfterPowerGroup));
