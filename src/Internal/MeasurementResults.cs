@@ -26,10 +26,9 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
             var measurementResultStateChecker = new MeasurementResultStateChecker(MeasurementEnabledTag);
             // Power results use a composite checker that combines the measurement-enabled check
             // with an auto-attribute check on Power Measurement Enabled. Moving an attribute between
-            // this checker and measurementResultStateChecker changes when it is shown. Despite its
-            // name, this checker is used by the preamble, header, data and PPDU power results, not
-            // by Payload Length.
-            var payloadLengthStateChecker = new VisibilityStateChecker(new List<IStateChecker>()
+            // this checker and measurementResultStateChecker changes when it is shown. It is used by
+            // the preamble, header, data and PPDU power results, not by Payload Length.
+            var powerResultStateChecker = new VisibilityStateChecker(new List<IStateChecker>()
             {
                 measurementResultStateChecker,
                 new AutoAttributeBasedVisibilityStateChecker(AttributeTag.PowerMeasurementEnabled.ToString(), true)
@@ -97,32 +96,32 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
                 MeasurementFolder, measurementResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.Degrees), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
 
             // From here through PPDU Peak Power Maximum, each result uses
-            // payloadLengthStateChecker rather than measurementResultStateChecker, so these powers
+            // powerResultStateChecker rather than measurementResultStateChecker, so these powers
             // follow Power Measurement Enabled as well as the measurement-enabled state. Every other
             // result uses the plain checker.
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498162, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Preamble Average Power Mean", AttributeTag.DSSSModAccPreambleAveragePowerMean.ToString(),
-                MeasurementFolder, payloadLengthStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498163, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Preamble Peak Power Maximum", AttributeTag.DSSSModAccPreamblePeakPowerMaximum.ToString(),
-                MeasurementFolder, payloadLengthStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498164, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Header Average Power Mean", AttributeTag.DSSSModAccHeaderAveragePowerMean.ToString(),
-                MeasurementFolder, payloadLengthStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498165, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Header Peak Power Maximum", AttributeTag.DSSSModAccHeaderPeakPowerMaximum.ToString(),
-                MeasurementFolder, payloadLengthStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498166, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Data Average Power Mean", AttributeTag.DSSSModAccDataAveragePowerMean.ToString(),
-                MeasurementFolder, payloadLengthStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498167, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Data Peak Power Maximum", AttributeTag.DSSSModAccDataPeakPowerMaximum.ToString(),
-                MeasurementFolder, payloadLengthStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498168, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "PPDU Average Power Mean", AttributeTag.DSSSModAccPpduAveragePowerMean.ToString(),
-                MeasurementFolder, payloadLengthStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498169, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "PPDU Peak Power Maximum", AttributeTag.DSSSModAccPpduPeakPowerMaximum.ToString(),
-                MeasurementFolder, payloadLengthStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             // The enum keys 0 to 7 are the values the driver returns, mapped to the display text.
             // A value outside this map has no label. The default is 0, the 1 Mbps entry.
