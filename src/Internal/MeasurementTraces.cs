@@ -75,7 +75,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
             return AttributeFactory.CreateFloatWaveformAttribute(
                 AttributeAccess.Read,
                 UpdateBehavior.CoerceValueAfterSet,
-                c_DefaultMinimumValue: 0,
+                identifier: 0,
                 SelectorString,
                 isTraceAttribute: true,
                 "DSSS ModAcc EVM Per Chip Trace",
@@ -97,7 +97,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
             return AttributeFactory.CreateComplexSingleArrayAttribute(
                 AttributeAccess.Read,
                 UpdateBehavior.CoerceValueAfterSet,
-                c_DefaultMinimumValue: 0,
+                identifier: 0,
                 SelectorString,
                 isTraceAttribute: true,
                 Strings.ConstellationTraceLabel,

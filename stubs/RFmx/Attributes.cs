@@ -286,12 +286,12 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             string attributeTag,
             string folderName,
             IStateChecker stateChecker,
-            double c_DefaultMinimumValue,
+            double defaultValue,
             IUnitsChecker unitsChecker,
             IRangeChecker rangeChecker,
             IDoubleFormatter doubleFormatter,
             bool isUserReadable) =>
-            CreateDoubleAttribute(access, updateBehavior, identifier, selectors, isTraceAttribute, isRequiredForInitOperation, displayName, attributeTag, folderName, stateChecker, c_DefaultMinimumValue, unitsChecker, rangeChecker, formatter: doubleFormatter);
+            CreateDoubleAttribute(access, updateBehavior, identifier, selectors, isTraceAttribute, isRequiredForInitOperation, displayName, attributeTag, folderName, stateChecker, defaultValue, unitsChecker, rangeChecker, formatter: doubleFormatter);
 
         public static IRFmxAttribute CreateIntegerAttribute(
             AttributeAccess access,
@@ -325,11 +325,11 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             string attributeTag,
             string folderName,
             IStateChecker stateChecker,
-            long c_DefaultMinimumValue,
+            long defaultValue,
             IUnitsChecker unitsChecker,
             IRangeChecker rangeChecker,
             bool isUserReadable) =>
-            CreateIntegerAttribute(access, updateBehavior, identifier, selectors, isTraceAttribute, isRequiredForInitOperation, displayName, attributeTag, folderName, stateChecker, c_DefaultMinimumValue, unitsChecker, rangeChecker, false);
+            CreateIntegerAttribute(access, updateBehavior, identifier, selectors, isTraceAttribute, isRequiredForInitOperation, displayName, attributeTag, folderName, stateChecker, defaultValue, unitsChecker, rangeChecker, false);
 
         /// <summary>
         /// An enum whose values are the keys of its texts.
@@ -366,10 +366,10 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             string folderName,
             IStateChecker stateChecker,
             Dictionary<long, string> valueStrings,
-            long c_DefaultMinimumValue,
+            long defaultValue,
             bool isUserReadable,
             bool isCoercible) =>
-            CreateEnumAttribute<long>(access, updateBehavior, identifier, selectors, isTraceAttribute, isRequiredForInitOperation, displayName, attributeTag, folderName, stateChecker, valueStrings, c_DefaultMinimumValue, false, false);
+            CreateEnumAttribute<long>(access, updateBehavior, identifier, selectors, isTraceAttribute, isRequiredForInitOperation, displayName, attributeTag, folderName, stateChecker, valueStrings, defaultValue, false, false);
 
         /// <summary>
         /// A waveform of doubles, one a point, read by the fetch method for the selector string.
@@ -377,7 +377,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
         public static IRFmxAttribute CreateFloatWaveformAttribute(
             AttributeAccess access,
             UpdateBehavior updateBehavior,
-            int c_DefaultMinimumValue,
+            int identifier,
             Dictionary<string, int> selectors,
             bool isTraceAttribute,
             string displayName,
@@ -388,7 +388,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             IUnitsChecker unitsChecker,
             Units xAxisUnits,
             double defaultPointValue) =>
-            new RFmxAttribute(access, c_DefaultMinimumValue, SelectorString(selectors), displayName, attributeTag, folderName, stateChecker, Array.Empty<double>())
+            new RFmxAttribute(access, identifier, SelectorString(selectors), displayName, attributeTag, folderName, stateChecker, Array.Empty<double>())
             {
                 UnitsChecker = unitsChecker,
                 TraceFetch = (session, selectorString) => fetch(session, selectorString)
@@ -400,7 +400,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
         public static IRFmxAttribute CreateComplexSingleArrayAttribute(
             AttributeAccess access,
             UpdateBehavior updateBehavior,
-            int c_DefaultMinimumValue,
+            int identifier,
             Dictionary<string, int> selectors,
             bool isTraceAttribute,
             string displayName,
@@ -411,7 +411,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             FetchTraceDelegate<Complex[]> fetch,
             IUnitsChecker unitsChecker,
             IEnumerable<string> elementNames) =>
-            new RFmxAttribute(access, c_DefaultMinimumValue, selectorStringsBuilder.Build(), displayName, attributeTag, folderName, stateChecker, Array.Empty<Complex>())
+            new RFmxAttribute(access, identifier, selectorStringsBuilder.Build(), displayName, attributeTag, folderName, stateChecker, Array.Empty<Complex>())
             {
                 UnitsChecker = unitsChecker,
                 TraceFetch = (session, selectorString) => fetch(session, selectorString)
