@@ -65,63 +65,63 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
 
             // The range is the full int span, so any fetched count is accepted without clamping.
             measurementResults.Add(AttributeFactory.CreateIntegerAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498125, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Number of Chips Used", AttributeTag.DSSSModAccNumberOfChipsUsed.ToString(),
-                MeasurementFolder, measurementResultStateChecker, 0L, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.None), new DefaultIntegerRangeChecker(int.MinValue, int.MaxValue), true));
+                MeasurementFolder, measurementResultStateChecker, 0L, new DefaultMetricUnitsChecker(Units.None), new DefaultIntegerRangeChecker(int.MinValue, int.MaxValue), true));
 
             // Frequency error is in hertz and uses FrequencyFormatter rather than fixed decimals,
             // so its precision comes from that formatter.
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498126, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Frequency Error Mean", AttributeTag.DSSSModAccFrequencyErrorMean.ToString(),
-                MeasurementFolder, measurementResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.Hertz), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new FrequencyFormatter(), true));
+                MeasurementFolder, measurementResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(Units.Hertz), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new FrequencyFormatter(), true));
 
             // Chip clock error is reported in parts per million with two fixed decimals.
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498130, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Chip Clock Error Mean", AttributeTag.DSSSModAccChipClockErrorMean.ToString(),
-                MeasurementFolder, measurementResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.PartsPerMillion), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
+                MeasurementFolder, measurementResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(Units.PartsPerMillion), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
 
             // The dB-valued results here and for origin offset use LogUnitsFormatter instead of a
             // fixed decimal count.
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498131, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "I/Q Gain Imbalance Mean", AttributeTag.DSSSModAccIqGainImbalanceMean.ToString(),
-                MeasurementFolder, measurementResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.Decibels), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, measurementResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(Units.Decibels), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498135, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "I/Q Quadrature Error Mean", AttributeTag.DSSSModAccIqQuadratureErrorMean.ToString(),
-                MeasurementFolder, measurementResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.Degrees), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
+                MeasurementFolder, measurementResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(Units.Degrees), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498139, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "I/Q Origin Offset Mean", AttributeTag.DSSSModAccIqOriginOffsetMean.ToString(),
-                MeasurementFolder, measurementResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.Decibels), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, measurementResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(Units.Decibels), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             // Magnitude error is in percent and uses PercentageFormatter. Phase error below is in
             // degrees with fixed decimals.
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498146, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "RMS Magnitude Error Mean", AttributeTag.DSSSModAccRmsMagnitudeErrorMean.ToString(),
-                MeasurementFolder, measurementResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.Percent), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new PercentageFormatter(), true));
+                MeasurementFolder, measurementResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(Units.Percent), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new PercentageFormatter(), true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498147, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "RMS Phase Error Mean", AttributeTag.DSSSModAccRmsPhaseErrorMean.ToString(),
-                MeasurementFolder, measurementResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.Degrees), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
+                MeasurementFolder, measurementResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(Units.Degrees), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), 2, DoubleFormattingMode.Fixed, true));
 
             // From here through PPDU Peak Power Maximum, each result uses
             // powerResultStateChecker rather than measurementResultStateChecker, so these powers
             // follow Power Measurement Enabled as well as the measurement-enabled state. Every other
             // result uses the plain checker.
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498162, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Preamble Average Power Mean", AttributeTag.DSSSModAccPreambleAveragePowerMean.ToString(),
-                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498163, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Preamble Peak Power Maximum", AttributeTag.DSSSModAccPreamblePeakPowerMaximum.ToString(),
-                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498164, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Header Average Power Mean", AttributeTag.DSSSModAccHeaderAveragePowerMean.ToString(),
-                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498165, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Header Peak Power Maximum", AttributeTag.DSSSModAccHeaderPeakPowerMaximum.ToString(),
-                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498166, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Data Average Power Mean", AttributeTag.DSSSModAccDataAveragePowerMean.ToString(),
-                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498167, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Data Peak Power Maximum", AttributeTag.DSSSModAccDataPeakPowerMaximum.ToString(),
-                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498168, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "PPDU Average Power Mean", AttributeTag.DSSSModAccPpduAveragePowerMean.ToString(),
-                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             measurementResults.Add(AttributeFactory.CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498169, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "PPDU Peak Power Maximum", AttributeTag.DSSSModAccPpduPeakPowerMaximum.ToString(),
-                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
+                MeasurementFolder, powerResultStateChecker, double.NaN, new DefaultMetricUnitsChecker(Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity), new LogUnitsFormatter(), true));
 
             // The enum keys 0 to 7 are the values the driver returns, mapped to the display text.
             // A value outside this map has no label. The default is 0, the 1 Mbps entry.
@@ -142,7 +142,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
             // Length is reported in octets. Unlike the power results, it uses the plain
             // measurement-enabled checker.
             measurementResults.Add(AttributeFactory.CreateIntegerAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498153, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Payload Length", AttributeTag.DSSSModAccPayloadLength.ToString(),
-                MeasurementFolder, measurementResultStateChecker, 0L, new DefaultIntegerUnitsChecker(NationalInstruments.InstrumentFramework.Units.Octets), new DefaultIntegerRangeChecker(int.MinValue, int.MaxValue), true));
+                MeasurementFolder, measurementResultStateChecker, 0L, new DefaultIntegerUnitsChecker(Units.Octets), new DefaultIntegerRangeChecker(int.MinValue, int.MaxValue), true));
 
             // The default 0 maps to the Long entry.
             measurementResults.Add(AttributeFactory.CreateEnumAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498154, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Preamble Type", AttributeTag.DSSSModAccPreambleType.ToString(),
@@ -156,7 +156,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
             // Reported as a plain integer with no units, not as an enum, so any fetched value is
             // shown as a number.
             measurementResults.Add(AttributeFactory.CreateIntegerAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Fetch, 10498156, new Dictionary<string, int> { { "WLANSignal", 0 }, { "WLANResult", 0 } }, true, true, "Locked Clocks Bit", AttributeTag.DSSSModAccLockedClocksBit.ToString(),
-                MeasurementFolder, measurementResultStateChecker, 0L, new DefaultMetricUnitsChecker(NationalInstruments.InstrumentFramework.Units.None), new DefaultIntegerRangeChecker(int.MinValue, int.MaxValue), true));
+                MeasurementFolder, measurementResultStateChecker, 0L, new DefaultMetricUnitsChecker(Units.None), new DefaultIntegerRangeChecker(int.MinValue, int.MaxValue), true));
 
             // The default 0 maps to Fail, so a result that has not been fetched reads as Fail, not
             // Pass.
