@@ -33,7 +33,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
             // 10498097 is passed here as an extra identifier and is also used as the identifier of
             // the All Traces Enabled attribute below.
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateMeasurementEnabledAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -53,7 +52,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
             // Defaults to true. Acquisition Length below uses a state checker keyed to this
             // attribute, so the two settings are linked.
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateBooleanEnumAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -74,7 +72,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
             // Default 1E-3 s, which is 1 ms. The lower bound double.Epsilon rejects zero and
             // negative lengths but allows any positive value, with no upper limit.
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateDoubleAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -97,7 +94,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
 
             // Offset in samples, limited to the range 0 to 100000 inclusive.
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateIntegerAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -120,7 +116,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
             // The lower bound is -1, one below zero, so -1 is accepted in addition to zero and
             // positive lengths.
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateIntegerAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -143,7 +138,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
             // Enum values 0 to 2 map to the listed display strings; the default of 0 selects
             // Rectangular. Shown or hidden through the EqualizationEnabled-based checker.
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateEnumAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -171,7 +165,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
             // Unitless value in the range 0 to 1, default 0.5, shown with 2 digits in precision
             // mode. It shares the same visibility checker as the filter type.
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateDoubleAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -196,7 +189,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
             // This is the attribute the autoStateChecker watches; changing it affects whether the
             // two filter settings are visible.
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateBooleanEnumAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -216,7 +208,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
 
             // Uses identifier 10498170, outside the sequential 10498059–10498067 block.
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateBooleanEnumAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -236,7 +227,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
 
             // 0 maps to Percentage and 1 maps to dB; the default is Percentage.
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateEnumAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -261,7 +251,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
                     isHidden: false));
 
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateBooleanEnumAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -280,7 +269,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
                     isLocallyCoerced: true));
 
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateBooleanEnumAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -299,7 +287,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
                     isLocallyCoerced: true));
 
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateBooleanEnumAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -318,7 +305,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
                     isLocallyCoerced: true));
 
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateBooleanEnumAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -337,7 +323,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
                     isLocallyCoerced: true));
 
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateBooleanEnumAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -357,7 +342,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
 
             // The count must be at least 1; the default is 10.
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateIntegerAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -380,7 +364,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
             // Created with CreateBooleanAttribute rather than the boolean enum form the other
             // on/off settings use.
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateBooleanAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -400,7 +383,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
 
             // Allowed from 1 to 10 threads; the default is 1.
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateIntegerAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -423,7 +405,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
             // Not included in AttributesForDataCaptureConfiguration. It is created with its own
             // DefaultStateChecker instead of the shared one.
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateBooleanEnumAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
@@ -442,7 +423,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
                     isLocallyCoerced: true));
             // Also omitted from the data capture list and given its own state checker instance.
             attributes.Add(
-                (IDriverAttribute)
                 AttributeFactory.CreateBooleanEnumAttribute(
                     AttributeAccess.Configuration,
                     UpdateBehavior.UpdatedOnCommit,
