@@ -77,7 +77,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.DSSSModAcc.Internal
         /// <summary>
         /// Creates the needed instance of a repeated attribute group.
         /// </summary>
-        /// <param name="parent">COllection where this repeated collection belongs.</param>
+        /// <param name="parent">Collection where this repeated collection belongs.</param>
         /// <param name="index">Index for the new instance of the collection.</param>
         /// <returns>The repeated attribute group.</returns>
         public static IRepeatedAttributeGroup CreateGateResultsInstance(IRepeatedAttributesCollection parent, int index)
